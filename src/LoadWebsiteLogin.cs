@@ -1,0 +1,44 @@
+using System;
+using System.Collections;
+using UnityEngine;
+
+[Serializable]
+public class LoadWebsiteLogin : MonoBehaviour
+{
+	/// <summary>
+	/// Asks the server for the current version and shows a download notice only when it differs
+	/// from GameManager.version.
+	/// </summary>
+	public IEnumerator Start()
+	{
+		WWW www = null;
+		www = new WWW("http://games.example/checkversion.asp?game=2");
+		yield return www;
+		// A failed request leaves the label empty instead of showing an error.
+		if (www.error != null)
+		{
+			guiText.text = string.Empty;
+		}
+		else if (Convert.ToString(www.data) == Convert.ToString(GameManager.version) || Convert.ToString(www.data) == "N/A")
+		{
+			guiText.text = string.Empty;
+		}
+		else
+		{
+			guiText.text = "New version available - Click here to download";
+		}
+		www = null;
+	}
+
+	public void OnMouseDown()
+	{
+		if (!GameManager.opt_gameoptions)
+		{
+			Application.OpenURL("http://games.example/login.aspx");
+		}
+	}
+
+	public void Main()
+	{
+	}
+}

@@ -1,0 +1,30 @@
+using UnityEngine;
+using System.Runtime;
+
+[System.Serializable]
+public class buttonHoverSW : MonoBehaviour {
+	public Texture hover;
+	private Texture norm;
+	
+	public buttonHoverSW () {
+	}
+	
+	public void Awake () {
+		norm = (Texture)Boo.Lang.Runtime.RuntimeServices.Coerce(guiTexture.texture, typeof(Texture));
+	}
+	
+	public void OnMouseOver () {
+		// Level index is env_choice + 4; checked throws on overflow, and hover turns on only once
+		// that level can load.
+		if(Application.CanStreamedLevelBeLoaded(checked(GameManager.env_choice + 4)) && !GameManager.opt_gameoptions)
+			guiTexture.texture = hover;
+	}
+	
+	public void OnMouseExit () {
+		if(Application.CanStreamedLevelBeLoaded(checked(GameManager.env_choice + 4)) && !GameManager.opt_gameoptions)
+			guiTexture.texture = norm;
+	}
+	
+	public void Main () {
+	}
+}
