@@ -1,0 +1,53 @@
+// Test helpers: a fresh start of the game for each test, and the objects that its scenes hold.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+public abstract class Game : IDisposable
+{
+	readonly string prefs = Path.GetTempFileName();
+
+	protected Game()
+	{
+		Environment.SetEnvironmentVariable("UNITY_PLAYERPREFS", prefs);
+		Host.Reset();
+		// The scripts' static fields start again from their first values, as in a new run.
+		foreach (var field in initial) field.Key.SetValue(null, field.Value);
+	}
+
+	static readonly Dictionary<FieldInfo, object> initial = typeof(GameManager).Assembly.GetTypes()
+		.SelectMany(t => t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+		.Where(f => !f.IsLiteral && !f.IsInitOnly)
+		.ToDictionary(f => f, f => f.GetValue(null));
+
+	public void Dispose()
+	{
+		Assert.Empty(Host.Errors);
+		File.Delete(prefs);
+	}
+
+	/// <summary>The first scene's GameManager with its music, as the example builds it.</summary>
+	protected static GameManager StartGame()
+	{
+		GameManager manager = null;
+		Host.Build(() =>
+		{
+			var music = new GameObject("music");
+			music.AddComponent<AudioSource>().clip = new AudioClip { name = "music", length = 180 };
+			manager = new GameObject("GameManager").AddComponent<GameManager>();
+			manager.audioclip = music.transform;
+		});
+		Host.Run();
+		return manager;
+	}
+
+	protected static bool Drew(string text) { return Host.Drawn.Exists(d => d.text.Trim() == text); }
+
+	protected static T Add<T>(string name) where T : Component { return new GameObject(name).AddComponent<T>(); }
+}
