@@ -50,4 +50,16 @@ public abstract class Game : IDisposable
 	protected static bool Drew(string text) { return Host.Drawn.Exists(d => d.text.Trim() == text); }
 
 	protected static T Add<T>(string name) where T : Component { return new GameObject(name).AddComponent<T>(); }
+
+	/// <summary>A title button: a GUITexture showing picture, with the script.</summary>
+	protected static T Button<T>(string name, string picture = null) where T : Component
+	{
+		var go = new GameObject(name);
+		go.AddComponent<GUITexture>().texture = Picture(picture);
+		return go.AddComponent<T>();
+	}
+
+	protected static Texture2D Picture(string name) { return name == null ? null : new Texture2D { name = name }; }
+
+	protected static string Shown(GUITexture gui) { return gui.texture ? gui.texture.name : null; }
 }
