@@ -47,6 +47,15 @@ public abstract class Game : IDisposable
 		return manager;
 	}
 
+	/// <summary>Presses and lets go of a key or button, a frame each.</summary>
+	protected static void Tap(string keyOrButton)
+	{
+		Host.Hold(keyOrButton);
+		Host.Run();
+		Host.Release(keyOrButton);
+		Host.Run();
+	}
+
 	protected static bool Drew(string text) { return Host.Drawn.Exists(d => d.text.Trim() == text); }
 
 	protected static T Add<T>(string name) where T : Component { return new GameObject(name).AddComponent<T>(); }

@@ -45,6 +45,8 @@ namespace UnityEngine
 			Input.Reset();
 			GUI.Reset();
 			AudioListener.volume = 1;
+			Physics.Reset();
+			Gizmos.icons.Clear();
 			Random.generator = new System.Random(1);
 		}
 
@@ -67,6 +69,9 @@ namespace UnityEngine
 			float p;
 			return streamProgress.TryGetValue(level.ToString(), out p) ? p : 1f;
 		}
+
+		/// <summary>Calls OnDrawGizmos on every script, as the editor does; the icons drawn are in Gizmos.icons.</summary>
+		public static void DrawGizmos() { CallAll("OnDrawGizmos"); }
 
 		/// <summary>Runs frames.</summary>
 		public static void Run(int frames = 1)
