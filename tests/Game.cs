@@ -26,7 +26,7 @@ public abstract class Game : IDisposable
 		.Where(f => !f.IsLiteral && !f.IsInitOnly)
 		.ToDictionary(f => f, f => f.GetValue(null));
 
-	public void Dispose()
+	public virtual void Dispose()
 	{
 		Assert.Empty(Host.Errors);
 		File.Delete(prefs);
@@ -56,7 +56,20 @@ public abstract class Game : IDisposable
 		Host.Run();
 	}
 
-	protected static bool Drew(string text) { return Host.Drawn.Exists(d => d.text.Trim() == text); }
+	/// <summary>Runs frames until done, as the game waits for the network; fails after ten seconds.</summary>
+	protected static void RunUntil(Func<bool> done)
+	{
+		DateTime end = DateTime.Now.AddSeconds(10);
+		while (!done())
+		{
+			Assert.True(DateTime.Now < end, "timed out");
+			Host.Run();
+			System.Threading.Thread.Sleep(2);
+		}
+	}
+
+	/// <summary>Whether the last GUI pass drew this text, or a text whose first line it is.</summary>
+	protected static bool Drew(string text) { return Host.Drawn.Exists(d => d.text.Trim() == text || d.text.StartsWith(text + "\n")); }
 
 	protected static T Add<T>(string name) where T : Component { return new GameObject(name).AddComponent<T>(); }
 
