@@ -130,6 +130,10 @@ public class Car : MonoBehaviour {
 		trickmaster = (GameObject) GameObject.Find("trickmaster");
 		collectedError = (GameObject) GameObject.Find("collectedError");
 		rev_mirror = transform.FindChild("Mirror").gameObject;
+		if (GameManager.opt_mirror != 0)
+			rev_mirror.SetActiveRecursively(true);
+		else
+			rev_mirror.SetActiveRecursively(false);
 
 		if (GameManager.gameMode == "1to21") {
 			GameManager.nextBubble = 1;

@@ -710,10 +710,6 @@ public class CarTrike : MonoBehaviour{
 				transform.position = teleportTarget.position;
 				transform.rotation = teleportTarget.rotation;
 				if (GameManager.instance.can_sfx()) StartCoroutine(playHangtime(teleportAudio));
-				// Leaving here skips the pickup destroy and the last_trig reset below, so the next
-				// teleport trigger is blocked by the name check until a differently named trigger
-				// is entered.
-				yield break;
 			}
 			
 			//bonuses
@@ -816,8 +812,7 @@ public class CarTrike : MonoBehaviour{
 		scriptWheelFL.car = this;
 		scriptWheelFR.car = this;
 		scriptWheelM.car = this;
-		// Only front-wheel drive is flagged here. rearWheelDrive is not read anywhere in this
-		// file.
 		if (frontWheelDrive) scriptWheelFL.driven = scriptWheelFR.driven = true;
+		if (rearWheelDrive) scriptWheelM.driven = true;
 	}
 }

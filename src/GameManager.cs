@@ -164,12 +164,10 @@ public class GameManager : MonoBehaviour
 	public void Start() {
 	    // use saved preferences
         gameMode = PlayerPrefs.GetString("gameMode", gameMode);
-        // The filters fall back to 0 here, not to the field initialiser of 1, so with no saved key
-        // they become 0.
-        filterHS = PlayerPrefs.GetInt("filterHS", 0);
-        filterGS = PlayerPrefs.GetInt("filterGS", 0);
-        filterC = PlayerPrefs.GetInt("filterC", 0);
-        filterL = PlayerPrefs.GetInt("filterL", 0);
+        filterHS = PlayerPrefs.GetInt("filterHS", filterHS);
+        filterGS = PlayerPrefs.GetInt("filterGS", filterGS);
+        filterC = PlayerPrefs.GetInt("filterC", filterC);
+        filterL = PlayerPrefs.GetInt("filterL", filterL);
         firstCrazy = 0 != PlayerPrefs.GetInt("firstCrazy", 1);
         firstBubble = 0 != PlayerPrefs.GetInt("firstBubble", 1);
         firstTrick = 0 != PlayerPrefs.GetInt("firstTrick", 1);
@@ -184,6 +182,7 @@ public class GameManager : MonoBehaviour
 
         // game options redux
         car_choice = PlayerPrefs.GetInt("car_choice", car_choice);
+        env_choice = PlayerPrefs.GetInt("env_choice", env_choice);
         opt_sensitivity = PlayerPrefs.GetFloat("opt_sensitivity", opt_sensitivity);
         opt_gravity = PlayerPrefs.GetFloat("opt_gravity", opt_gravity);
         opt_def_camera = PlayerPrefs.GetInt("opt_def_camera", opt_def_camera);
@@ -375,10 +374,8 @@ public class GameManager : MonoBehaviour
                                 case 4:
                                     GUILayout.Label("Locked Behind Car", "labelC");
                                     break;
-                                // An unexpected stored value is reset to 1 here, but this event
-                                // still shows the "Locked Behind Car" label until the next redraw.
                                 default:
-                                    GUILayout.Label("Locked Behind Car", "labelC");
+                                    GUILayout.Label("Normal Dynamic", "labelC");
                                     opt_def_camera = 1;
                                     break;
                             }

@@ -183,8 +183,8 @@ public class SmoothFollow : MonoBehaviour {
 				
 				var currentRotation = Quaternion.Euler (0, currentRotationAngle, 0);
 				var lookAt = targetCam.position;
-				var lookThis = lookAt;
 				lookAt.y += targetHeight;
+				var lookThis = lookAt;
 				lookAt -= currentRotation * Vector3.forward * distance;
 				
 				// Position is eased toward the orbit point, then height is overwritten with its
@@ -194,7 +194,7 @@ public class SmoothFollow : MonoBehaviour {
 				camPos.y = currentHeight;
 				transform.position = camPos;
 				
-				// Looks at the unraised target point; targetHeight only lifts the orbit position.
+				// Looks at the target point raised by targetHeight.
 				transform.LookAt(lookThis);
 			} else if(cam == 3) {
 				transform.position = targetPOV.position;

@@ -89,6 +89,7 @@ public class Start_Button : MonoBehaviour
 		GameManager.superjumpEnabled = false;
 		GameManager.gravityEnabled = false;
 		GameManager.teleportEnabled = false;
+		GameManager.sliderEnabled = false;
 		GameManager.can_start = false;
 		GameManager.flying = false;
 		GameManager.hardtoreach = false;

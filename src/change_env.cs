@@ -105,10 +105,9 @@ public class change_env : MonoBehaviour
 			back_gui.texture = back1;
 			break;
 		case 2:
-			// For tracks 2 to 4 the current texture is kept while streaming, so a preview set by a
-			// click stays visible.
 			if ((double)Application.GetStreamProgressForLevel(GameManager.env_choice + 4) < 1.0)
 			{
+				env_gui.texture = loading;
 			}
 			else
 			{
@@ -119,6 +118,7 @@ public class change_env : MonoBehaviour
 		case 3:
 			if ((double)Application.GetStreamProgressForLevel(GameManager.env_choice + 4) < 1.0)
 			{
+				env_gui.texture = loading;
 			}
 			else
 			{
@@ -129,6 +129,7 @@ public class change_env : MonoBehaviour
 		case 4:
 			if ((double)Application.GetStreamProgressForLevel(GameManager.env_choice + 4) < 1.0)
 			{
+				env_gui.texture = loading;
 			}
 			else
 			{
@@ -175,8 +176,8 @@ public class change_env : MonoBehaviour
 			{
 				GameManager.env_choice = 1;
 			}
-			// The track image is set right away on click; Update may then show the loading texture
-			// for tracks 1 and 5 until they have streamed.
+			// The track image is set right away on click; Update then shows the loading texture
+			// until the track has streamed.
 			switch (GameManager.env_choice)
 			{
 			case 1:

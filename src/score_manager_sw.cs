@@ -157,9 +157,7 @@ public class score_manager_sw : MonoBehaviour {
 		GUI.Box (new Rect (0,0,Screen.width,Screen.height),"","opt_background");
 		
 		// title and message box
-		GUI.BeginGroup (new Rect (Screen.width/2-320,Screen.height/2-480/2,640,400));
-		    // The group is centred as if 480 high but is only 400 high, so the box sits 40 pixels
-		    // above the vertical centre.
+		GUI.BeginGroup (new Rect (Screen.width/2-320,Screen.height/2-400/2,640,400));
 		    GUILayout.BeginArea (new Rect (0,0,640,400),"","SM_BOX");
 		
 			GUILayout.BeginVertical();

@@ -84,6 +84,7 @@ public class DrivingTests : Track
 		Transform wheel = ((CarTrike)car).wheelM.FindChild("Graphic");
 		Assert.Equal(wheel.localPosition.z + 0.05f, truck.localPosition.z, 4);
 		Assert.Equal(wheel.rotation, truck.rotation);
+		Assert.True(((WheelTrike)((CarTrike)car).wheelM.GetComponent(typeof(WheelTrike))).driven);
 	}
 
 	[Fact]
@@ -102,5 +103,33 @@ public class DrivingTests : Track
 		Assert.Equal(new[] { 1, 1, 1 }, new[] { GameManager.hangTime, GameManager.hangTimeA, GameManager.hangTimeI });
 		Assert.True(GameManager.rotScore > 100);
 		Assert.Equal(1, GameManager.superSpin);
+	}
+
+	[Theory]
+	[InlineData(0, false)]
+	[InlineData(2, true)]
+	public void TheRearViewMirrorFollowsTheOption(int mirror, bool shown)
+	{
+		PlayerPrefs.SetInt("opt_mirror", mirror);
+		BuildTrack<Car, Wheel>("FL", "FR", "BL", "BR");
+		Host.Run();
+		Assert.Equal(shown, car.transform.Find("Mirror").gameObject.active);
+	}
+
+	[Fact]
+	public void ATrikesTeleportClearsTheLastTriggerAfterHalfASecond()
+	{
+		BuildTrack<CarTrike, WheelTrike>("FL", "FR", "M");
+		Host.RunFor(4);
+		GameManager.teleportEnabled = true;
+		GameManager.numTeleports = 2;
+		foreach (Transform pad in status.transform) pad.gameObject.active = true;
+		// The far pad sends nothing, so only the near pad's own pickup can clear last_trig.
+		GameObject.Find("myTeleport_1").collider.enabled = false;
+		car.transform.position = new Vector3(50, 0.8f, 0);
+		Host.Run(2);
+		Assert.InRange(car.transform.position.x, 99, 101);
+		Host.RunFor(0.6f);
+		Assert.Equal("", GameManager.last_trig);
 	}
 }

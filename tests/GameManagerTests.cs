@@ -22,8 +22,11 @@ public class GameManagerTests : Game
 	{
 		PlayerPrefs.SetInt("opt_sound", 0);
 		PlayerPrefs.SetInt("car_choice", 3);
+		PlayerPrefs.SetInt("env_choice", 4);
 		GameManager manager = StartGame();
 		Assert.Equal(3, GameManager.car_choice);
+		Assert.Equal(4, GameManager.env_choice);
+		Assert.Equal(new[] { 1, 1, 1, 1 }, new[] { GameManager.filterHS, GameManager.filterGS, GameManager.filterC, GameManager.filterL });
 		Assert.False(manager.audioclip.audio.isPlaying);
 	}
 

@@ -73,6 +73,9 @@ public class MenuTests : Game
 		Assert.Equal(2, GameManager.env_choice);
 		Assert.Equal("env2", Shown(preview));
 		Assert.Equal("back2", Shown(background));
+		Host.SetStreamProgress(6, 0.5f);
+		Host.Run();
+		Assert.Equal("loading", Shown(preview));
 	}
 
 	[Fact]
@@ -80,6 +83,7 @@ public class MenuTests : Game
 	{
 		GameManager.env_choice = 2;
 		GameManager.bonScore = 500;
+		GameManager.sliderEnabled = true;
 		Host.SetStreamProgress(6, 0.5f);
 		Start_Button start = null;
 		Host.Build(() =>
@@ -103,6 +107,7 @@ public class MenuTests : Game
 		GameManager.opt_gameoptions = false;
 		Host.Mouse(start.gameObject, "OnMouseUp");
 		Assert.Equal(0, GameManager.bonScore);
+		Assert.False(GameManager.sliderEnabled);
 		Assert.Equal("Trick", GameManager.gameMode);
 		Assert.True(GameManager.gameRunning);
 		Host.Run(10);

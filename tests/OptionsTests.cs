@@ -53,6 +53,11 @@ public class OptionsTests : Game
 		Assert.Equal(3, GameManager.opt_sound);
 		Assert.True(manager.audioclip.audio.isPlaying);
 
+		GameManager.opt_def_camera = 9;
+		Host.Run();
+		Assert.Equal(1, GameManager.opt_def_camera);
+		Assert.True(Drew("Normal Dynamic"));
+		Assert.False(Drew("Locked Behind Car"));
 		Host.Press(" ", 2);
 		Host.Run();
 		Assert.Equal(4, GameManager.opt_def_camera);

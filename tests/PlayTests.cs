@@ -89,6 +89,8 @@ public class PlayTests : Track
 		Vector3 behind = car.transform.position - cam.transform.position;
 		Assert.InRange(behind.magnitude, 2, 8);
 		Assert.True(behind.z > 1);
+		Vector3 lookedAt = ((Car)car).camTARGET.position + new Vector3(0, cam.targetHeight, 0);
+		Assert.InRange(Vector3.Dot(cam.transform.forward, (lookedAt - cam.transform.position).normalized), 0.9999f, 1.0001f);
 
 		Put(lower.gameObject);
 		Host.Run(3);

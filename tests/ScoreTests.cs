@@ -171,6 +171,7 @@ public class ScoreTests : Game
 		Host.Build(() => Add<score_manager_sw>("stats"));
 		Host.RunFor(0.6f);
 		Assert.Equal(total, GameManager.genScore);
+		Assert.Equal(new Rect(Screen.width / 2 - 320, Screen.height / 2 - 200, 640, 400), Host.Drawn.Find(d => d.kind == "group").value);
 		Assert.True(Drew("TRIKE") && Drew("EGYPTIAN SANDS") && Host.Drawn.Exists(d => d.text == modeName && d.style == "scoresfont"));
 		Host.Press("Back To Menu");
 		Host.RunFor(0.6f);

@@ -93,7 +93,7 @@ namespace UnityEngine
 		public static void Label(Rect position, string text, GUIStyle style) { Record("label", text, style); }
 		public static void DrawTexture(Rect position, Texture image) { Record("texture", image ? image.name : "", null); }
 		public static bool Button(Rect position, string text, GUIStyle style) { return Control("button", text, style, false); }
-		public static void BeginGroup(Rect position) { }
+		public static void BeginGroup(Rect position) { Record("group", "", null, position); }
 		public static void EndGroup() { }
 	}
 
