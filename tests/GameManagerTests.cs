@@ -6,12 +6,14 @@ public class GameManagerTests : Game
 	[Fact]
 	public void StartPlayingHidesTheWelcomeScreenAndLoadsTheTitle()
 	{
+		Host.Scene("_title", () => Add<versionGUI>("versionGUI"));
 		StartGame();
-		Assert.True(Drew("Welcome To StuntMANIAonline"));
+		Assert.True(Drew("START PLAYING!"));
 		Host.Press("START PLAYING!");
 		Host.Run(2);
+		Assert.True(Drew("Version 3.0"));
 		Assert.False(GameManager.showControls);
-		Assert.False(Drew("Welcome To StuntMANIAonline"));
+		Assert.False(Drew("START PLAYING!"));
 		Assert.Equal("_Title", Application.loadedLevelName);
 		Assert.True(GameManager.instance);
 		Assert.True(GameManager.instance.audioclip.audio.isPlaying);

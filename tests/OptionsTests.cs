@@ -19,7 +19,7 @@ public class OptionsTests : Game
 		OpenOptions();
 		Assert.True(GameManager.opt_gameoptions);
 		Assert.True(GameManager.pausing);
-		Assert.True(Drew("StuntMANIA Game Options"));
+		Assert.True(Drew("Steering Controls"));
 		Host.Set("", 5f);
 		Host.Set("FPS Counter", true);
 		Host.Run();
@@ -33,7 +33,7 @@ public class OptionsTests : Game
 		Host.RunFor(1);
 		Assert.False(GameManager.opt_gameoptions);
 		Assert.False(GameManager.pausing);
-		Assert.False(Drew("StuntMANIA Game Options"));
+		Assert.False(Drew("Steering Controls"));
 	}
 
 	[Fact]

@@ -42,7 +42,7 @@ public class ScoreTests : Game
 			{ "score", score.ToString() }, { "name", name }, { "car", car.ToString() }, { "env", env.ToString() },
 			{ "gameMode", mode + "_" + name }, { "nighttime", night.ToString() }, { "gameTime", gameTime.ToString() } };
 		using (var client = new HttpClient())
-			Assert.Equal("ok", client.PostAsync("http://games.quamelin.example/stuntmania/post_score_300.asp", new FormUrlEncodedContent(fields)).Result.Content.ReadAsStringAsync().Result);
+			Assert.Equal("ok", client.PostAsync("http://scores.example/post_score_300.asp", new FormUrlEncodedContent(fields)).Result.Content.ReadAsStringAsync().Result);
 	}
 
 	static score_manager ScoresScreen()

@@ -28,7 +28,7 @@ namespace UnityEngine
 		internal static int frameCount;
 
 		/// <summary>Seconds of real time one frame takes.</summary>
-		public static float frameTime = 0.02f;
+		const float frameTime = 0.02f;
 		public static List<string> OpenedURLs = new List<string>();
 		public static bool QuitCalled;
 		/// <summary>Exceptions that scripts threw; the engine logs them and goes on.</summary>
@@ -79,12 +79,8 @@ namespace UnityEngine
 			for (int i = 0; i < frames; i++) Frame();
 		}
 
-		/// <summary>Runs frames until the seconds of game time have passed.</summary>
-		public static void RunFor(float seconds)
-		{
-			float end = Time.time + seconds;
-			while (Time.time < end - 0.0001f) Frame();
-		}
+		/// <summary>Runs the frames of so many seconds.</summary>
+		public static void RunFor(float seconds) { Run((int)Math.Round(seconds / frameTime)); }
 
 		static void Frame()
 		{
@@ -363,7 +359,6 @@ namespace UnityEngine
 		internal static System.Random generator = new System.Random(1);
 		/// <summary>min inclusive, max exclusive.</summary>
 		public static int Range(int min, int max) { return max <= min ? min : generator.Next(min, max); }
-		public static float Range(float min, float max) { return min + (float)generator.NextDouble() * (max - min); }
 	}
 
 	/// <summary>Kept in a plain text file, one "key&lt;tab&gt;value" a line, at the path in UNITY_PLAYERPREFS.</summary>

@@ -22,7 +22,6 @@ namespace UnityEngine
 		public static bool operator !=(Object a, Object b) { return !(a == b); }
 		public override bool Equals(object o) { return o is Object other ? this == other : o == null && !this; }
 		public override int GetHashCode() { return base.GetHashCode(); }
-		public override string ToString() { return name; }
 
 		/// <summary>Takes effect at the end of the frame.</summary>
 		public static void Destroy(Object obj) { Host.destroyQueue.Add(obj); }
@@ -90,8 +89,6 @@ namespace UnityEngine
 		public bool active = true;
 		public Transform transform { get; private set; }
 
-		public GameObject() : this("New Game Object") { }
-
 		public GameObject(string name)
 		{
 			this.name = name;
@@ -99,8 +96,6 @@ namespace UnityEngine
 			components.Add(transform);
 			Host.objects.Add(this);
 		}
-
-		public GameObject gameObject { get { return this; } }
 
 		public Component AddComponent(Type type)
 		{
@@ -168,9 +163,6 @@ namespace UnityEngine
 		internal virtual void ResetClone() { destroyed = false; }
 
 		public Component GetComponent(Type type) { return gameObject.GetComponent(type); }
-		public Component GetComponent(string type) { return gameObject.GetComponent(type); }
-		public Component[] GetComponentsInChildren(Type type) { return gameObject.GetComponentsInChildren(type); }
-		public void BroadcastMessage(string methodName) { gameObject.BroadcastMessage(methodName); }
 
 		public AudioSource audio { get { return gameObject.audio; } }
 		public Rigidbody rigidbody { get { return gameObject.rigidbody; } }
