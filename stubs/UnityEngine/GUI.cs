@@ -17,11 +17,8 @@ namespace UnityEngine
 		public GUIStyle GetStyle(string styleName) { return styleName; }
 	}
 
-	public sealed class GUILayoutOption
-	{
-		internal string kind;
-		internal float value;
-	}
+	/// <summary>A layout size; layout is not computed, so it holds nothing.</summary>
+	public sealed class GUILayoutOption { }
 
 	public static class GUI
 	{
@@ -99,8 +96,8 @@ namespace UnityEngine
 
 	public static class GUILayout
 	{
-		public static GUILayoutOption Width(float width) { return new GUILayoutOption { kind = "width", value = width }; }
-		public static GUILayoutOption Height(float height) { return new GUILayoutOption { kind = "height", value = height }; }
+		public static GUILayoutOption Width(float width) { return new GUILayoutOption(); }
+		public static GUILayoutOption Height(float height) { return new GUILayoutOption(); }
 
 		public static void Label(string text, params GUILayoutOption[] options) { GUI.Record("label", text, null); }
 		public static void Label(string text, GUIStyle style, params GUILayoutOption[] options) { GUI.Record("label", text, style); }
