@@ -110,6 +110,8 @@ public class ScoreTests : Game
 		Assert.True(Drew("All Timed Games"));
 		Assert.Empty(Listed());
 
+		// Pressed once the screen's fade-in, which starts after the post, has finished.
+		Host.RunFor(0.6f);
 		Host.Press("Back To Menu");
 		Host.RunFor(0.6f);
 		Assert.Equal("_title", Application.loadedLevelName);
