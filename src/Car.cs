@@ -690,6 +690,8 @@ public class Car : MonoBehaviour {
 				rigidbody.velocity = rigidbody.velocity * 0.1f;
 				transform.position = dest.position;
 				transform.rotation = dest.rotation;
+				GameManager.teleporting = true;
+				GameManager.teleportingCam = true;
 				
 				if (GameManager.instance.can_sfx())
                                        StartCoroutine(playHangtime(teleportAudio));

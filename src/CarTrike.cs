@@ -709,6 +709,8 @@ public class CarTrike : MonoBehaviour{
 				rigidbody.velocity = rigidbody.velocity * 0.1f;
 				transform.position = teleportTarget.position;
 				transform.rotation = teleportTarget.rotation;
+				GameManager.teleporting = true;
+				GameManager.teleportingCam = true;
 				if (GameManager.instance.can_sfx()) StartCoroutine(playHangtime(teleportAudio));
 			}
 			

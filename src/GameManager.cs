@@ -164,6 +164,7 @@ public class GameManager : MonoBehaviour
 	public void Start() {
 	    // use saved preferences
         gameMode = PlayerPrefs.GetString("gameMode", gameMode);
+        userid = PlayerPrefs.GetString("userid", userid);
         filterHS = PlayerPrefs.GetInt("filterHS", filterHS);
         filterGS = PlayerPrefs.GetInt("filterGS", filterGS);
         filterC = PlayerPrefs.GetInt("filterC", filterC);

@@ -79,6 +79,37 @@ public class MenuTests : Game
 	}
 
 	[Fact]
+	public void ChoosingATrackAndACarGivesTheShownCarThatTracksCubemap()
+	{
+		GameObject[] cars = new GameObject[3];
+		Cubemap[] cubes = { new Cubemap { name = "cube1" }, new Cubemap { name = "cube2" }, new Cubemap { name = "cube3" } };
+		change_car car = null;
+		change_env env = null;
+		Host.Build(() =>
+		{
+			for (int i = 0; i < 3; i++)
+			{
+				cars[i] = new GameObject("car" + (i + 1));
+				cars[i].AddComponent<Renderer>();
+				cars[i].AddComponent<cubeMapList>().cubeMaps = cubes;
+			}
+			car = Button<change_car>("car_right");
+			car.car_gui = Add<GUITexture>("car_gui");
+			env = Button<change_env>("env_right");
+			env.env_gui = Add<GUITexture>("env_gui");
+			env.back_gui = Add<GUITexture>("back_gui");
+			car.carGO1 = env.carGO1 = cars[0]; car.carGO2 = env.carGO2 = cars[1]; car.carGO3 = env.carGO3 = cars[2];
+		});
+		Host.Run();
+		Host.Mouse(env.gameObject, "OnMouseUp");
+		Host.Mouse(env.gameObject, "OnMouseUp");
+		Host.Mouse(car.gameObject, "OnMouseUp");
+		Assert.Equal("cube3", cars[1].renderer.material.textures["_Cube"].name);
+		Host.Mouse(env.gameObject, "OnMouseUp");
+		Assert.Equal("cube3", cars[1].renderer.material.textures["_Cube"].name);
+	}
+
+	[Fact]
 	public void StartButtonWaitsForTheTrackThenClearsTheRunAndLoadsIt()
 	{
 		GameManager.env_choice = 2;

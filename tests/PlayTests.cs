@@ -74,6 +74,21 @@ public class PlayTests : Track
 	}
 
 	[Fact]
+	public void TheCameraJumpsToTheCarAfterATeleport()
+	{
+		BuildTrack<Car, Wheel>("FL", "FR", "BL", "BR");
+		Host.RunFor(4);
+		GameManager.teleportEnabled = true;
+		GameManager.numTeleports = 2;
+		foreach (Transform pad in status.transform) pad.gameObject.active = true;
+		car.transform.position = new Vector3(50, 0.8f, 0);
+		Host.Run(2);
+		Assert.InRange(car.transform.position.x, 99, 101);
+		Assert.InRange((car.transform.position - cam.transform.position).magnitude, 2, 8);
+		Assert.False(GameManager.teleporting || GameManager.teleportingCam);
+	}
+
+	[Fact]
 	public void TheCameraFollowsTheCarSwitchesViewsAndATriggerLowersIt()
 	{
 		BuildTrack<Car, Wheel>("FL", "FR", "BL", "BR");

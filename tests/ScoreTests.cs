@@ -72,7 +72,7 @@ public class ScoreTests : Game
 		for (int i = 0; i < 25; i++) Post("rival" + i, 1000 * (i + 1), "crazy", 1 + i % 2, 1, i % 3 == 0 ? 1 : 0);
 		Post("rival", 99999, "bonus", 1, 1);
 		PlayerPrefs.SetString("userid", "me");
-		GameManager.userid = "me";
+		StartGame();
 		GameManager.uname = "Me";
 		GameManager.gameRunning = true;
 		GameManager.gameMode = "crazy";
