@@ -56,7 +56,7 @@ public class PlayTests : Track
 	}
 
 	[Fact]
-	public void ATeleportBonusSpawnsThePadsAndAPadSendsTheCarToAnother()
+	public void ATeleportBonusSpawnsThePadsAndAPadSendsTheCarAndCameraToAnother()
 	{
 		BuildTrack<Car, Wheel>("FL", "FR", "BL", "BR");
 		Host.RunFor(4);
@@ -70,22 +70,9 @@ public class PlayTests : Track
 		car.transform.position = pad.transform.position;
 		Host.Run(2);
 		Assert.InRange(car.transform.position.x, 99, 101);
-		Assert.True(pad);
-	}
-
-	[Fact]
-	public void TheCameraJumpsToTheCarAfterATeleport()
-	{
-		BuildTrack<Car, Wheel>("FL", "FR", "BL", "BR");
-		Host.RunFor(4);
-		GameManager.teleportEnabled = true;
-		GameManager.numTeleports = 2;
-		foreach (Transform pad in status.transform) pad.gameObject.active = true;
-		car.transform.position = new Vector3(50, 0.8f, 0);
-		Host.Run(2);
-		Assert.InRange(car.transform.position.x, 99, 101);
 		Assert.InRange((car.transform.position - cam.transform.position).magnitude, 2, 8);
 		Assert.False(GameManager.teleporting || GameManager.teleportingCam);
+		Assert.True(pad);
 	}
 
 	[Fact]
