@@ -23,10 +23,12 @@ public class HSQuery : MonoBehaviour {
 	public static string shell(string filename, string arguments)
 	{
 	  Process exProc = shellp(filename, arguments);
-	  // Reads stdout to the end before waiting, so the child cannot block on a full output pipe.
-	  // Stderr is redirected but never read.
+	  // Drains stderr in the background and reads stdout to the end before waiting, so the child
+	  // cannot block on a full pipe.
+	  exProc.BeginErrorReadLine();
 	  string exOut = (exProc.StandardOutput).ReadToEnd();
 	  exProc.WaitForExit();
+	  exProc.Close();
 	  return exOut;
 	}
 }

@@ -51,7 +51,7 @@ public class SmoothFollow : MonoBehaviour {
 
 	}
 	
-	void FixedUpdate () {
+	void Update () {
 		if(target) {
 
 			if (Input.GetKeyDown("joystick button 4")) {

@@ -408,7 +408,7 @@ public class score_manager : MonoBehaviour
 			GUILayout.Space(20);
 			if (readyPage) GUI.enabled = true;
 			else GUI.enabled = false;
-			if (GameManager.filterNumber > 0) GUI.enabled = true;
+			if (readyPage && GameManager.filterNumber > 0) GUI.enabled = true;
 			else GUI.enabled = false;
 			
 			if (GUILayout.Button("Previous", GUILayout.Width(100), GUILayout.Height(24))) 
@@ -419,7 +419,7 @@ public class score_manager : MonoBehaviour
 			
 			
 			
-			if (cur < recs) GUI.enabled = true;
+			if (readyPage && cur < recs) GUI.enabled = true;
 			else GUI.enabled = false;
 			if (GUILayout.Button("Next", GUILayout.Width(100), GUILayout.Height(24))) 
 			{

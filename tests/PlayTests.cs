@@ -109,6 +109,9 @@ public class PlayTests : Track
 		Tap("2");
 		Assert.Equal(2, cam.cam);
 		Assert.Equal(8, cam.height);
+		Host.frameTime = 0.05f;
+		Tap("joystick button 4");
+		Assert.Equal(3, cam.cam);
 	}
 
 	[Fact]

@@ -84,5 +84,8 @@ public class RegistrationTests : Game
 	public void ShellRunsACommandAndReturnsWhatItPrinted()
 	{
 		Assert.Equal("hello\n", HSQuery.shell("echo", "hello"));
+		var noisy = System.Threading.Tasks.Task.Run(() => HSQuery.shell("sh", "-c \"head -c 200000 /dev/zero >&2; echo done\""));
+		Assert.True(noisy.Wait(10000));
+		Assert.Equal("done\n", noisy.Result);
 	}
 }

@@ -27,8 +27,8 @@ namespace UnityEngine
 		static string levelToLoad;
 		internal static int frameCount;
 
-		/// <summary>Seconds of real time one frame takes.</summary>
-		const float frameTime = 0.02f;
+		/// <summary>Seconds of real time one frame takes; a physics step takes 0.02.</summary>
+		public static float frameTime = 0.02f;
 		public static List<string> OpenedURLs = new List<string>();
 		public static bool QuitCalled;
 		/// <summary>Exceptions that scripts threw; the engine logs them and goes on.</summary>
@@ -39,7 +39,7 @@ namespace UnityEngine
 		{
 			objects.Clear(); scripts.Clear(); pending.Clear(); destroyQueue.Clear(); coroutines.Clear();
 			scenes.Clear(); streamProgress.Clear(); OpenedURLs.Clear(); Errors.Clear();
-			building = false; levelToLoad = null; QuitCalled = false; frameCount = 0;
+			building = false; levelToLoad = null; QuitCalled = false; frameCount = 0; frameTime = 0.02f;
 			Application.loadedLevelName = "";
 			Time.Reset();
 			Input.Reset();
