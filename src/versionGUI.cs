@@ -12,16 +12,11 @@ public class versionGUI : MonoBehaviour {
 	float fader = 0.0f;
 	
 	/// <summary>
-	/// Fades the black overlay at 2 per second, so each direction takes about half a second.
+	/// "OUT", the only direction the title's buttons ask for, fades the black overlay in at 2 per
+	/// second, so it takes about half a second.
 	/// </summary>
 	public IEnumerator doFader( string dir ) {
-		if ( dir == "IN" ) {
-			fader = 1.0f;
-			while ( fader > 0 ) {
-				fader = fader - Time.deltaTime * 2;
-				yield return null;
-			}
-		} else if ( dir == "OUT" ) {
+		if ( dir == "OUT" ) {
 			fader = 0;
 			while ( fader < 1 ) {
 				fader = fader + Time.deltaTime * 2;
