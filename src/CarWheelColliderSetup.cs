@@ -1,5 +1,4 @@
 using System;
-using Boo.Lang.Runtime;
 using UnityEngine;
 
 /// <summary>
@@ -21,10 +20,10 @@ public class CarWheelColliderSetup : MonoBehaviour
 	{
 		// IgnoreCollision needs all four wheel fields assigned; an unset one throws here and the
 		// remaining pairs are never ignored.
-		Physics.IgnoreCollision((Collider)RuntimeServices.Coerce(w_FL.collider, typeof(Collider)), (Collider)RuntimeServices.Coerce(collider, typeof(Collider)));
-		Physics.IgnoreCollision((Collider)RuntimeServices.Coerce(w_FR.collider, typeof(Collider)), (Collider)RuntimeServices.Coerce(collider, typeof(Collider)));
-		Physics.IgnoreCollision((Collider)RuntimeServices.Coerce(w_BL.collider, typeof(Collider)), (Collider)RuntimeServices.Coerce(collider, typeof(Collider)));
-		Physics.IgnoreCollision((Collider)RuntimeServices.Coerce(w_BR.collider, typeof(Collider)), (Collider)RuntimeServices.Coerce(collider, typeof(Collider)));
+		Physics.IgnoreCollision(w_FL.collider, collider);
+		Physics.IgnoreCollision(w_FR.collider, collider);
+		Physics.IgnoreCollision(w_BL.collider, collider);
+		Physics.IgnoreCollision(w_BR.collider, collider);
 	}
 
 	public void Main()

@@ -1,5 +1,4 @@
 using System;
-using Boo.Lang.Runtime;
 using UnityEngine;
 
 /// <summary>
@@ -18,9 +17,9 @@ public class CarWheelColliderSetupTrike : MonoBehaviour
 	public void Start()
 	{
 		// Each wheel field must be assigned; an unset one throws and skips the pairs after it.
-		Physics.IgnoreCollision((Collider)RuntimeServices.Coerce(w_FL.collider, typeof(Collider)), (Collider)RuntimeServices.Coerce(collider, typeof(Collider)));
-		Physics.IgnoreCollision((Collider)RuntimeServices.Coerce(w_FR.collider, typeof(Collider)), (Collider)RuntimeServices.Coerce(collider, typeof(Collider)));
-		Physics.IgnoreCollision((Collider)RuntimeServices.Coerce(w_M.collider, typeof(Collider)), (Collider)RuntimeServices.Coerce(collider, typeof(Collider)));
+		Physics.IgnoreCollision(w_FL.collider, collider);
+		Physics.IgnoreCollision(w_FR.collider, collider);
+		Physics.IgnoreCollision(w_M.collider, collider);
 	}
 
 	public void Main()

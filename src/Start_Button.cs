@@ -1,6 +1,5 @@
 using System;
 using System.Collections;
-using Boo.Lang.Runtime;
 using UnityEngine;
 using UnityScript.Lang;
 
@@ -23,7 +22,7 @@ public class Start_Button : MonoBehaviour
 	public void Start()
 	{
 		versionG = GameObject.Find("versionGUI");
-		currentTexture = (Texture2D)RuntimeServices.Coerce(gameObject.guiTexture.texture, typeof(Texture2D));
+		currentTexture = (Texture2D)gameObject.guiTexture.texture;
 	}
 
 	/// <summary>

@@ -11,7 +11,7 @@ public class buttonHover : MonoBehaviour {
 	
 	public void Start () {
 		// Remembers the starting texture so leaving the button can put it back.
-		norm = (Texture)Boo.Lang.Runtime.RuntimeServices.Coerce(guiTexture.texture, typeof(Texture));
+		norm = guiTexture.texture;
 	}
 	
 	public void OnMouseOver () {

@@ -11,7 +11,7 @@ public class buttonHoverInst : MonoBehaviour {
 	}
 	
 	public void Start () {
-		norm = (Texture)Boo.Lang.Runtime.RuntimeServices.Coerce(guiTexture.texture, typeof(Texture));
+		norm = guiTexture.texture;
 	}
 	
 	public void Update () {

@@ -10,7 +10,7 @@ public class buttonHoverSW : MonoBehaviour {
 	}
 	
 	public void Awake () {
-		norm = (Texture)Boo.Lang.Runtime.RuntimeServices.Coerce(guiTexture.texture, typeof(Texture));
+		norm = guiTexture.texture;
 	}
 	
 	public void OnMouseOver () {

@@ -1,5 +1,5 @@
-// A stand-in for the Unity engine: the runtime helpers that UnityScript and Boo scripts compile
-// against, the AddComponentMenu attribute, and the Standard Assets' MotionBlur image effect.
+// A stand-in for the Unity engine: the runtime helpers that UnityScript scripts compile against,
+// the AddComponentMenu attribute, and the Standard Assets' MotionBlur image effect.
 using System;
 using System.Collections;
 using UnityEngine;
@@ -10,19 +10,6 @@ namespace UnityEngine
 	public sealed class AddComponentMenuAttribute : Attribute
 	{
 		public AddComponentMenuAttribute(string menuName) { }
-	}
-}
-
-namespace Boo.Lang.Runtime
-{
-	public static class RuntimeServices
-	{
-		/// <summary>The value as the type, or an InvalidCastException.</summary>
-		public static object Coerce(object value, Type toType)
-		{
-			if (value == null || toType.IsInstanceOfType(value)) return value;
-			return Convert.ChangeType(value, toType);
-		}
 	}
 }
 
