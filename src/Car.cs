@@ -126,9 +126,9 @@ public class Car : MonoBehaviour {
 			exlight_l.enabled = true;
 		}
 		
-		superspinout = (GameObject) GameObject.Find("superspinout");
-		trickmaster = (GameObject) GameObject.Find("trickmaster");
-		collectedError = (GameObject) GameObject.Find("collectedError");
+		superspinout = GameObject.Find("superspinout");
+		trickmaster = GameObject.Find("trickmaster");
+		collectedError = GameObject.Find("collectedError");
 		rev_mirror = transform.FindChild("Mirror").gameObject;
 		if (GameManager.opt_mirror != 0)
 			rev_mirror.SetActiveRecursively(true);
@@ -632,7 +632,7 @@ public class Car : MonoBehaviour {
 
 		//The Standard updates your score once
 		if (GameManager.last_trig != collision.collider.name) {
-			GameManager.last_trig = (string) collision.collider.name;
+			GameManager.last_trig = collision.collider.name;
 
 			//So tricky bug
 			if (collision.collider.name.IndexOf("sphere_bubble") > -1) {

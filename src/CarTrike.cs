@@ -141,7 +141,7 @@ public class CarTrike : MonoBehaviour{
 		trickmaster = GameObject.Find("trickmaster");
 		collectedError = GameObject.Find("collectedError");
 		
-		this.rev_mirror = (GameObject)this.transform.FindChild("Mirror").gameObject;
+		this.rev_mirror = this.transform.FindChild("Mirror").gameObject;
 		
 		if(GameManager.opt_carfxexhaust == false){    
 	        exlight_r.enabled = false;
@@ -199,14 +199,14 @@ public class CarTrike : MonoBehaviour{
 			
 			if(Input.GetButton("Slowmo")){
 				// Timed and crazy modes draw the hint 100 pixels lower than other modes.
-				if (GameManager.gameMode == "timed" || GameManager.gameMode == "crazy") GUI.Box(new Rect(checked(Screen.width / 2 - 128),checked(Screen.height - 128),256, 128), string.Empty, "slowmo");
-				else GUI.Box(new Rect(checked(Screen.width / 2 - 128),checked(Screen.height - 228),256, 128), string.Empty, "slowmo");
+				if (GameManager.gameMode == "timed" || GameManager.gameMode == "crazy") GUI.Box(new Rect(Screen.width / 2 - 128,Screen.height - 128,256, 128), string.Empty, "slowmo");
+				else GUI.Box(new Rect(Screen.width / 2 - 128,Screen.height - 228,256, 128), string.Empty, "slowmo");
 			}
 			
 			if(Input.GetKey(KeyCode.LeftShift) || Input.GetKey(KeyCode.RightShift)){
 				if (this.offGround){
-					if (GameManager.gameMode == "timed" || GameManager.gameMode == "crazy") GUI.Box(new Rect(checked(Screen.width / 2 - 128),checked(Screen.height - 128),256, 128), string.Empty, "flip");
-					else GUI.Box(new Rect(checked(Screen.width / 2 - 128),checked(Screen.height - 228),256, 128), string.Empty, "flip");
+					if (GameManager.gameMode == "timed" || GameManager.gameMode == "crazy") GUI.Box(new Rect(Screen.width / 2 - 128,Screen.height - 128,256, 128), string.Empty, "flip");
+					else GUI.Box(new Rect(Screen.width / 2 - 128,Screen.height - 228,256, 128), string.Empty, "flip");
 				}
 			}
 

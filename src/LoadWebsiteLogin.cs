@@ -19,7 +19,7 @@ public class LoadWebsiteLogin : MonoBehaviour
 		{
 			guiText.text = string.Empty;
 		}
-		else if (Convert.ToString(www.data) == Convert.ToString(GameManager.version) || Convert.ToString(www.data) == "N/A")
+		else if (www.data == GameManager.version || www.data == "N/A")
 		{
 			guiText.text = string.Empty;
 		}

@@ -14,14 +14,13 @@ public class buttonHoverSW : MonoBehaviour {
 	}
 	
 	public void OnMouseOver () {
-		// Level index is env_choice + 4; checked throws on overflow, and hover turns on only once
-		// that level can load.
-		if(Application.CanStreamedLevelBeLoaded(checked(GameManager.env_choice + 4)) && !GameManager.opt_gameoptions)
+		// Level index is env_choice + 4; hover turns on only once that level can load.
+		if(Application.CanStreamedLevelBeLoaded(GameManager.env_choice + 4) && !GameManager.opt_gameoptions)
 			guiTexture.texture = hover;
 	}
 	
 	public void OnMouseExit () {
-		if(Application.CanStreamedLevelBeLoaded(checked(GameManager.env_choice + 4)) && !GameManager.opt_gameoptions)
+		if(Application.CanStreamedLevelBeLoaded(GameManager.env_choice + 4) && !GameManager.opt_gameoptions)
 			guiTexture.texture = norm;
 	}
 	

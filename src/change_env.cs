@@ -94,7 +94,7 @@ public class change_env : MonoBehaviour
 		switch (GameManager.env_choice)
 		{
 		case 1:
-			if ((double)Application.GetStreamProgressForLevel(GameManager.env_choice + 4) < 1.0)
+			if (Application.GetStreamProgressForLevel(GameManager.env_choice + 4) < 1)
 			{
 				env_gui.texture = loading;
 			}
@@ -105,7 +105,7 @@ public class change_env : MonoBehaviour
 			back_gui.texture = back1;
 			break;
 		case 2:
-			if ((double)Application.GetStreamProgressForLevel(GameManager.env_choice + 4) < 1.0)
+			if (Application.GetStreamProgressForLevel(GameManager.env_choice + 4) < 1)
 			{
 				env_gui.texture = loading;
 			}
@@ -116,7 +116,7 @@ public class change_env : MonoBehaviour
 			back_gui.texture = back2;
 			break;
 		case 3:
-			if ((double)Application.GetStreamProgressForLevel(GameManager.env_choice + 4) < 1.0)
+			if (Application.GetStreamProgressForLevel(GameManager.env_choice + 4) < 1)
 			{
 				env_gui.texture = loading;
 			}
@@ -127,7 +127,7 @@ public class change_env : MonoBehaviour
 			back_gui.texture = back3;
 			break;
 		case 4:
-			if ((double)Application.GetStreamProgressForLevel(GameManager.env_choice + 4) < 1.0)
+			if (Application.GetStreamProgressForLevel(GameManager.env_choice + 4) < 1)
 			{
 				env_gui.texture = loading;
 			}
@@ -138,7 +138,7 @@ public class change_env : MonoBehaviour
 			back_gui.texture = back4;
 			break;
 		case 5:
-			if ((double)Application.GetStreamProgressForLevel(GameManager.env_choice + 4) < 1.0)
+			if (Application.GetStreamProgressForLevel(GameManager.env_choice + 4) < 1)
 			{
 				env_gui.texture = loading;
 			}

@@ -42,7 +42,7 @@ public class envShadowController : MonoBehaviour {
 				
 				var scale = 0.3f;
 				
-				var mat = (Material)this.renderer.materials[j];
+				var mat = this.renderer.materials[j];
 				var col = mat.color;
 				col.b = scale;
 				mat.color = col;	

@@ -191,7 +191,7 @@ public class score_manager : MonoBehaviour
 			else if (ec == 11) ename = "SAND BOX";
 			
 			
-			string gm = GameManager.gameMode.ToString().ToUpper();
+			string gm = GameManager.gameMode.ToUpper();
 			if (gm == "CRAZY") gm = "GO CRAZY";
 			else if (gm == "TIMED") gm = "TIMED " + GameManager.gameTime;
 			else if (gm == "1TO21") gm = "BUBBLE BONUS (" + GameManager.gameTimer + "secs)";
@@ -204,8 +204,8 @@ public class score_manager : MonoBehaviour
 			if (ls < 0) ls = 0;
 		
 			myStat = "Car:           " + cname.PadRight(10,' ') + "\n";
-			myStat += "Level:         " + ename.ToString().PadRight(22,' ') + "\n";
-			myStat += "Game Type:     " + gm.ToString().PadRight(10,' ') + "\n";
+			myStat += "Level:         " + ename.PadRight(22,' ') + "\n";
+			myStat += "Game Type:     " + gm.PadRight(10,' ') + "\n";
 			myStat += "Spin Score:    " + GameManager.rotScore.ToString().PadLeft(7,'0') + "\n";
 			myStat += "Bonuses Score: " + GameManager.bonScore.ToString().PadLeft(7,'0') + "\n";
 			myStat += "Misc Score:    " + ls.ToString().PadLeft(7,'0') + "\n";
@@ -537,7 +537,7 @@ public class score_manager : MonoBehaviour
 	
 		yield return post;
 	
-		if (post.data.ToString() != "ok")
+		if (post.data != "ok")
 
 		{
 			scorePostError = true;
@@ -556,7 +556,7 @@ public class score_manager : MonoBehaviour
 	
 		yield return getRank;
 	
-		if (getRank.error != null || getRank.data.ToString().IndexOf("ERROR") > -1)
+		if (getRank.error != null || getRank.data.IndexOf("ERROR") > -1)
 		{
 			myRank = "Unable to connect to the scores server";
 		}
@@ -586,10 +586,10 @@ public class score_manager : MonoBehaviour
 		else
 		{
 			_resDRaw = WWW.UnEscapeURL(getStats.data);
-			resultsD = _resDRaw.ToString().Split(new char[] {'@'});
-			myScore = (string) resultsD[0];
-			cur = int.Parse((string) resultsD[1]);
-			recs = int.Parse((string) resultsD[2]);
+			resultsD = _resDRaw.Split(new char[] {'@'});
+			myScore = resultsD[0];
+			cur = int.Parse(resultsD[1]);
+			recs = int.Parse(resultsD[2]);
 
 		}
 		readyPage = true;
