@@ -456,9 +456,8 @@ public class CarTrike : MonoBehaviour{
 					Vector3 velR = exhaust_r.localVelocity;
 					velR.z = tl;
 					exhaust_r.localVelocity = velR;
-					float tr = tl;
 					Vector3 velL = exhaust_l.localVelocity;
-					velL.z = tr;
+					velL.z = tl;
 					exhaust_l.localVelocity = velL;
 				}
 			}

@@ -11,8 +11,7 @@ public class LoadWebsiteLogin : MonoBehaviour
 	/// </summary>
 	public IEnumerator Start()
 	{
-		WWW www = null;
-		www = new WWW("http://games.example/checkversion.asp?game=2");
+		WWW www = new WWW("http://games.example/checkversion.asp?game=2");
 		yield return www;
 		// A failed request leaves the label empty instead of showing an error.
 		if (www.error != null)
@@ -27,7 +26,6 @@ public class LoadWebsiteLogin : MonoBehaviour
 		{
 			guiText.text = "New version available - Click here to download";
 		}
-		www = null;
 	}
 
 	public void OnMouseDown()

@@ -96,9 +96,8 @@ public class Start_Button : MonoBehaviour
 		GameManager.num_bonuses = 0;
 		GameManager.scores_saved = false;
 		// Gravity is set back to the default -9.81 on Y, since a run can change it.
-		float gravityY = 9.81f * -1f;
 		Vector3 gravity = Physics.gravity;
-		gravity.y = gravityY;
+		gravity.y = -9.81f;
 		Physics.gravity = gravity;
 		GameManager.camcolliding = 0;
 		// The button's object name selects the game mode; an unlisted name leaves the previous
@@ -131,10 +130,9 @@ public class Start_Button : MonoBehaviour
 		GameManager.gameRunning = true;
 		// Waits for the fade-out before loading the track scene.
 		yield return UnityRuntimeServices.Invoke(versionG.GetComponent("versionGUI"), "doFader", new object[1] { "OUT" }, typeof(MonoBehaviour));
-		int envChoice = GameManager.env_choice;
 		// Track numbers do not follow scene names, e.g. track 2 loads _Level7; any value outside
 		// 1..5 loads nothing after the fade.
-		switch (envChoice)
+		switch (GameManager.env_choice)
 		{
 		case 1:
 			Application.LoadLevel("_Level1");

@@ -40,11 +40,9 @@ public class envShadowController : MonoBehaviour {
 			
 			for (var j = 0; j < this.renderer.materials.Length; j++) {
 				
-				var scale = 0.3f;
-				
 				var mat = this.renderer.materials[j];
 				var col = mat.color;
-				col.b = scale;
+				col.b = 0.3f;
 				mat.color = col;	
 				
 			}

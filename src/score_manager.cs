@@ -551,8 +551,7 @@ public class score_manager : MonoBehaviour
 	
 	public IEnumerator GetRanks()
 	{
-		WWW getRank = null;
-		getRank = new WWW("http://games.quamelin.example/stuntmania/get_rank_300.asp?gm=" + GameManager.filterGS + "&userid=" + WWW.EscapeURL(PlayerPrefs.GetString("userid"))); 
+		WWW getRank = new WWW("http://games.quamelin.example/stuntmania/get_rank_300.asp?gm=" + GameManager.filterGS + "&userid=" + WWW.EscapeURL(PlayerPrefs.GetString("userid"))); 
 	
 		yield return getRank;
 	
@@ -564,7 +563,6 @@ public class score_manager : MonoBehaviour
 		{
 			myRank = WWW.UnEscapeURL(getRank.data);
 		}
-		getRank = null;
 	}
 	
 	public IEnumerator GetScores()
@@ -572,11 +570,7 @@ public class score_manager : MonoBehaviour
 		myScore = "Loading scores, please wait...\n";
 		readyPage = false;
 		
-		WWW getStats = null;
-		string _resDRaw = String.Empty;
-		string[] resultsD = null;
-
-		getStats = new WWW(WhichScores()); 
+		WWW getStats = new WWW(WhichScores()); 
 		yield return getStats;
 	
 		if (getStats.error != null || getStats.data.IndexOf("ERROR") > -1)
@@ -585,16 +579,14 @@ public class score_manager : MonoBehaviour
 		}
 		else
 		{
-			_resDRaw = WWW.UnEscapeURL(getStats.data);
-			resultsD = _resDRaw.Split(new char[] {'@'});
+			string _resDRaw = WWW.UnEscapeURL(getStats.data);
+			string[] resultsD = _resDRaw.Split(new char[] {'@'});
 			myScore = resultsD[0];
 			cur = int.Parse(resultsD[1]);
 			recs = int.Parse(resultsD[2]);
 
 		}
 		readyPage = true;
-
-		getStats = null;
 	}
 	
 	

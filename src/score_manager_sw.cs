@@ -113,8 +113,7 @@ public class score_manager_sw : MonoBehaviour {
 		
 		// Only these modes get a display name; "timed" or any other mode leaves gmode at its
 		// current value.
-		var tmpS = GameManager.gameMode.ToUpper();
-		switch ( tmpS ) {
+		switch ( GameManager.gameMode.ToUpper() ) {
 			case "CRAZY": gmode = "GO CRAZY"; break;
 			case "1TO21": gmode = "BUBBLE BONUS"; break;
 			case "TRICK": gmode = "TRICK MASTER"; break;
