@@ -534,7 +534,7 @@ public class Car : MonoBehaviour {
 				// angle 45 gives tmp 0.5. Full input then gives the look vector (0.5, 0, 0.5),
 				// which yaws the wheels 45 degrees.
 				float tmp = steeringAngle * 0.011111f;
-				wheelFL.localRotation = wheelFR.localRotation = Quaternion.LookRotation(new Vector3(steeringInput * tmp,0,1 + 1 * -1 * Mathf.Abs(steeringInput * tmp))); // work by percent + z for extra torque with angle
+				wheelFL.localRotation = wheelFR.localRotation = Quaternion.LookRotation(new Vector3(steeringInput * tmp,0,1 - Mathf.Abs(steeringInput * tmp))); // work by percent + z for extra torque with angle
 			}
 
 

@@ -572,7 +572,7 @@ public class CarTrike : MonoBehaviour{
 			}
 			
 			//steering
-			if (frontWheelSteering) wheelFL.localRotation = wheelFR.localRotation = Quaternion.LookRotation(new Vector3(steeringInput * (steeringAngle / 90), 0, 1 + -1 * Mathf.Abs(steeringInput * (steeringAngle / 90))));
+			if (frontWheelSteering) wheelFL.localRotation = wheelFR.localRotation = Quaternion.LookRotation(new Vector3(steeringInput * (steeringAngle / 90), 0, 1 - Mathf.Abs(steeringInput * (steeringAngle / 90))));
 			
 			//motor
 			motorTorque = Mathf.Clamp(Mathf.Lerp(maxTorque * 0.033333f, minTorque * 0.033333f, motorSpeed / maxMotorSpeed) * Mathf.Abs(motorInput), 1f, 1000);

@@ -15,7 +15,7 @@ public class StreamLevelStart : MonoBehaviour {
 	/// -1 means loading has not begun; progress is only polled and shown once the fade-in sets it
 	/// to 0.
 	/// </summary>
-	float loadingStatus = 1.0f * -1;
+	float loadingStatus = -1f;
 	float fader = 1f;
 	bool loading = false;
 	
@@ -24,7 +24,7 @@ public class StreamLevelStart : MonoBehaviour {
 	}
 
 	void Update () {
-		if (loadingStatus != 1.0f * -1) { 
+		if (loadingStatus != -1f) { 
 			// Sum of two stream progress values, so 2 means both levels are fully streamed; the
 			// label shows half of it as a percentage, e.g. 1.5 gives 75%.
 			loadingStatus = Application.GetStreamProgressForLevel(level_1) + Application.GetStreamProgressForLevel(level_2);
@@ -45,7 +45,7 @@ public class StreamLevelStart : MonoBehaviour {
 		GUI.DrawTexture(new Rect(Screen.width - 136 - 10, Screen.height - 82 - 10, 136,82),swLogo);
 
 		//loading procentage
-		if (loadingStatus < 2 && loadingStatus != 1.0f * -1) GUI.Label(new Rect(Screen.width / 2 - 150, Screen.height - 50, 300, 50), "Loading " + (int)(loadingStatus/2 * 100) + "%", "labeloptions");
+		if (loadingStatus < 2 && loadingStatus != -1f) GUI.Label(new Rect(Screen.width / 2 - 150, Screen.height - 50, 300, 50), "Loading " + (int)(loadingStatus/2 * 100) + "%", "labeloptions");
 		
 		//fader
 		if (fader > 0) { Color tempCol = GUI.color;tempCol.a = fader;GUI.color = tempCol;GUI.Box(new Rect(0, 0, Screen.width, Screen.height),"","black"); }
