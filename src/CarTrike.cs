@@ -175,11 +175,11 @@ public class CarTrike : MonoBehaviour{
         else audio_engine.audio.Stop();
         
         //turn off collisions with camera
-		Collider c1 = (Collider)Camera.main.gameObject.GetComponent(typeof(Collider));
-		foreach(Collider c2 in this.gameObject.GetComponentsInChildren(typeof(Collider))) 
+		Collider camcolider = (Collider)Camera.main.gameObject.GetComponent(typeof(Collider));
+		foreach(Collider carcolider in this.gameObject.GetComponentsInChildren(typeof(Collider))) 
 		{
 		    // The camera's collider must never hit any part of the car.
-		    Physics.IgnoreCollision(c1, c2); 
+		    Physics.IgnoreCollision(camcolider, carcolider); 
 		}
         
         

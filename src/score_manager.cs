@@ -92,9 +92,9 @@ public class score_manager : MonoBehaviour
 		
 			if (GameManager.gameMode == "timed")
 			{
-				float bom = (420 - GameManager.gameTime) / 60;
+				float minutesLeft = (420 - GameManager.gameTime) / 60;
 
-		GameManager.genScore = (GameManager.rotScore * bom) + (GameManager.bonScore * bom) + (GameManager.hangTime * 100) + (GameManager.hangTimeA * 500) + (GameManager.hangTimeI * 2500) + (GameManager.superSpin * 250) + (GameManager.Wheelie * 250);
+		GameManager.genScore = (GameManager.rotScore * minutesLeft) + (GameManager.bonScore * minutesLeft) + (GameManager.hangTime * 100) + (GameManager.hangTimeA * 500) + (GameManager.hangTimeI * 2500) + (GameManager.superSpin * 250) + (GameManager.Wheelie * 250);
 				tm = GameManager.gameTime;
 			}
 			else if (GameManager.gameMode == "crazy")
@@ -200,15 +200,15 @@ public class score_manager : MonoBehaviour
 			else if (gm == "BONUS") gm = "BONUS ROUNDUP (" + GameManager.gameTimer + "secs)";
 		
 			
-			float ls = GameManager.genScore - GameManager.bonScore - GameManager.rotScore;
-			if (ls < 0) ls = 0;
+			float miscScore = GameManager.genScore - GameManager.bonScore - GameManager.rotScore;
+			if (miscScore < 0) miscScore = 0;
 		
 			myStat = "Car:           " + cname.PadRight(10,' ') + "\n";
 			myStat += "Level:         " + ename.PadRight(22,' ') + "\n";
 			myStat += "Game Type:     " + gm.PadRight(10,' ') + "\n";
 			myStat += "Spin Score:    " + GameManager.rotScore.ToString().PadLeft(7,'0') + "\n";
 			myStat += "Bonuses Score: " + GameManager.bonScore.ToString().PadLeft(7,'0') + "\n";
-			myStat += "Misc Score:    " + ls.ToString().PadLeft(7,'0') + "\n";
+			myStat += "Misc Score:    " + miscScore.ToString().PadLeft(7,'0') + "\n";
 			myStat += "TOTAL Score:   " + GameManager.genScore.ToString().PadLeft(7,'0') + "\n\n";
 			myStat += "HangTimes:     " + GameManager.hangTime.ToString().PadLeft(3,'0') + "   SuperSpins:    " + GameManager.superSpin.ToString().PadLeft(3,'0') + "\n";
 			myStat += "Awesome HT:    " + GameManager.hangTimeA.ToString().PadLeft(3,'0') + "   Wheelies:      " + GameManager.Wheelie.ToString().PadLeft(3,'0') + "\n";

@@ -35,8 +35,8 @@ public class score_manager_sw : MonoBehaviour {
 			if ( GameManager.gameMode == "timed" ) {
 				// Minutes left of a 420-second run, e.g. gameTime 300 gives (420 - 300) / 60 = 2,
 				// which multiplies the spin and bonus scores.
-				var tmpm = ( 420 - GameManager.gameTime ) / 60;
-				GameManager.genScore = (( GameManager.rotScore * tmpm ) + ( GameManager.bonScore * tmpm )
+				var minutesLeft = ( 420 - GameManager.gameTime ) / 60;
+				GameManager.genScore = (( GameManager.rotScore * minutesLeft ) + ( GameManager.bonScore * minutesLeft )
 							+ ( GameManager.hangTime * 100 ) + ( GameManager.hangTimeA * 500 ) + ( GameManager.hangTimeI * 2500 )
 							+ ( GameManager.superSpin * 250 ) + ( GameManager.Wheelie * 250 ) );
 				// Timed mode shows gameTime, while every other mode shows gameTimer.
