@@ -460,9 +460,8 @@ public class GameManager : MonoBehaviour
         // The black overlay is drawn last in OnGUI so it covers both panels. fader is used
         // directly as alpha, so 0.5 gives a half-transparent cover.
         if (fader > 0) {
-            float tempAlpha = fader;
             Color tempColor = GUI.color;
-            tempColor.a = tempAlpha;
+            tempColor.a = fader;
             GUI.color = tempColor;
             GUI.Box(new Rect(0,0,Screen.width,Screen.height), "", "black");
         }

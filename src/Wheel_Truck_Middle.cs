@@ -11,8 +11,7 @@ public class Wheel_Truck_Middle : MonoBehaviour {
 		// Copies the matched wheel's position with a z offset of 0.05 so the middle wheel sits
 		// beside it rather than inside it.
 		graphic.localPosition = wheel_to_match.transform.localPosition;
-		Vector3 a;
-		a = graphic.localPosition;
+		Vector3 a = graphic.localPosition;
 		a.z = wheel_to_match.transform.localPosition.z + 0.05f;
 		graphic.localPosition = a;
 		graphic.transform.rotation = wheel_to_match.transform.rotation;
